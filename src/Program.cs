@@ -92,17 +92,13 @@ namespace ScrubPayrollHoursFile
                 foreach(DataRow dr in FileRowsAsDataTable.Rows)
                 {
                     App_Code.FileRow fr = new App_Code.FileRow();
-                    App_Code.FileRow blankFr = new App_Code.FileRow();
 
                     fr.FillFromDataRow(dr);
 
-                    // Only an alias for lastFilerow, so it reflects the previous row's values that
-                    // Copy put there.
-                    blankFr = lastFilerow;
                     // Grouping depends on the table being sorted by StoreID then SSN; unsorted
                     // input would split one employee's rows into separate groups and let
                     // duplicates through as good.
-                    if (fr.StoreID == blankFr.StoreID && fr.SSN == blankFr.SSN)
+                    if (fr.StoreID == lastFilerow.StoreID && fr.SSN == lastFilerow.SSN)
                     {
                         #region added to dups if storeIDs and Payroll numbers are the same
                        
