@@ -77,7 +77,7 @@ namespace ScrubPayrollHoursFile
             {
                 Console.WriteLine("Error Reading '" + PayrollHoursFile);
                 Console.WriteLine("\r\n");
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 return 1;
             }
 
@@ -157,7 +157,7 @@ namespace ScrubPayrollHoursFile
             {
                 Console.WriteLine("Error Processing Results.");
                 Console.WriteLine("\r\n");
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 return 1;
             }
 
@@ -172,7 +172,7 @@ namespace ScrubPayrollHoursFile
             {
                 Console.WriteLine("Error Writing Output Files.");
                 Console.WriteLine("\r\n");
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
                 return 1;
             }
 

@@ -88,9 +88,9 @@ namespace ScrubPayrollHoursFile.App_Code
                     paddedSeq = sequence.ToString();
                     paddedSeq = paddedSeq.PadLeft(12, '0');
                     
-                    line += fr.StoreID.ToString();
-                    line += fr.Data.ToString();
-                    line += fr.SSN.ToString();
+                    line += fr.StoreID;
+                    line += fr.Data;
+                    line += fr.SSN;
                     line += paddedSeq;
                     line += fr.Footer;
                     sw.WriteLine(line);
@@ -113,7 +113,7 @@ namespace ScrubPayrollHoursFile.App_Code
             dt.Columns.Add("Footer");
             foreach (FileRow fr in this)
             {
-                dt.Rows.Add(fr.StoreID.ToString(), fr.Data.ToString(), fr.SSN.ToString(), fr.Sequence.ToString(), fr.Footer.ToString());
+                dt.Rows.Add(fr.StoreID, fr.Data, fr.SSN, fr.Sequence, fr.Footer);
             }
 
             // have to sort it too
