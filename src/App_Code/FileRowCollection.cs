@@ -82,7 +82,6 @@ namespace ScrubPayrollHoursFile.App_Code
                 foreach (FileRow fr in this)
                 {
                     line = "";
-                    paddedSeq = "";
                     sequence++;
 
                     paddedSeq = sequence.ToString();
